@@ -177,7 +177,7 @@ public class BedroomScene : MonoBehaviour
     {
         AdController.SharedInstance().HideAdmobBanner();
         SoundController.SharedController().PlayFX(SoundController.SharedController().CameraShutterSound);
-        SnapShot ss = GameController.SharedInstance().snapShot;
+        CaptureAndSave ss = GameController.SharedInstance().snapShot;
         ss.FILENAME_PREFIX = "bedroom";
         ss.CaptureAndSaveToAlbum();
     }

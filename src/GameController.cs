@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using CaptureAndSaveLib;
 
 public class GameController : MonoBehaviour
 {

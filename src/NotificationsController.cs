@@ -3,8 +3,10 @@
  * first calls the clearing step. It then passes each delay, message and id to AddNotification in
  * id order. A scheduled flag for each id is stored in PlayerPrefs.
  */
+using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Unity.Notifications.Android;
 
 public class NotificationsController : MonoBehaviour {
 
@@ -21,6 +23,7 @@ public class NotificationsController : MonoBehaviour {
     int not6Time = day * 30;
 
     const string PREFS_NOTIFICATION = "Wedding_NOTIFICATIONS_PREFS";
+    const string CHANNEL_ID = "reminders";
 
     string msg1 = "Let's see how is your Prom Night Girl looking today!";
     string msg2 = "Please take care of your Prom Night Girl.";
@@ -30,7 +33,7 @@ public class NotificationsController : MonoBehaviour {
     string msg6 = "Prom Night Girl wants to paint, Help her now!";
 
 	void Awake () {
-	
+        AndroidNotificationCenter.RegisterNotificationChannel(new AndroidNotificationChannel() { Id = CHANNEL_ID, Name = "Reminders", Description = "Reminders to come back and play" });
 	}
 
     // Use this for initialization
@@ -53,6 +56,14 @@ public class NotificationsController : MonoBehaviour {
 
     void RemoveLocalNotifications()
     {
+        for (int id = 1; id <= 6; id++)
+        {
+            if (IsNotificationScheduled(id))
+            {
+                AndroidNotificationCenter.CancelScheduledNotification(id);
+                NotificationScheduled(id, false);
+            }
+        }
     }
 
     void NotificationScheduled(int id, bool val)
@@ -70,6 +81,9 @@ public class NotificationsController : MonoBehaviour {
 
         void AddNotification(int time, string message, int id)
         {
+            AndroidNotification notification = new AndroidNotification() { Text = message, FireTime = DateTime.Now.AddSeconds(time) };
+            AndroidNotificationCenter.SendNotificationWithExplicitID(notification, CHANNEL_ID, id);
+            NotificationScheduled(id, true);
         }
     
 }

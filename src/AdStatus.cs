@@ -1,0 +1,7 @@
+/*
+ * The result of a rewarded video ad, sent by AdController.onRewardedVideoAd.
+ */
+public enum AdStatus
+{
+    Completed
+}
