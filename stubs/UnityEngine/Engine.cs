@@ -276,8 +276,9 @@ namespace UnityEngine
 				return;
 			sb.Append(new string(' ', 2 * depth)).Append(go.name);
 			Vector3 s = go.transform.localScale;
-			if (s.x != 1 || s.y != 1 || s.z != 1)
-				sb.Append(s.x == s.y ? "  scale " + F(s.x) : "  scale " + F(s.x) + "," + F(s.y));
+			string scale = F(s.x) == F(s.y) ? F(s.x) : F(s.x) + "," + F(s.y);
+			if (scale != "1")
+				sb.Append("  scale ").Append(scale);
 			foreach (Component c in go.components)
 			{
 				if (c is Image image && (image.sprite || image.color.a != 1))
