@@ -14,6 +14,7 @@ public static class Assets
 	static readonly string[] houseFolders = { "Wall", "Bed", "Lamp", "Sofa", "Table", "Plant", "Shelf", "Rug", "Clock", "Floor", "Window", "Curtains" };
 	static readonly string[] itemParticles = { "Stars", "Hearts", "Bubbles" };
 	const int DressingSpritesPerKind = 6;
+	static readonly AudioClip mainMenuMusic = new AudioClip("MainMenuBgMusic");
 
 	public static void Build()
 	{
@@ -90,12 +91,15 @@ public static class Assets
 		return view;
 	}
 
-	/// <summary>A screen's root: its scripts, then child 0 a Canvas holding what it shows.</summary>
-	static Transform Canvas(GameObject root)
+	/// <summary>A screen's root with its script, and child 0 a Canvas holding what it shows.</summary>
+	static T ScreenRoot<T>(out Transform canvas) where T : Component, new()
 	{
-		GameObject canvas = UI("Canvas", root.transform);
-		canvas.AddComponent<Canvas>();
-		return canvas.transform;
+		GameObject root = UI(typeof(T).Name, null);
+		T script = root.AddComponent<T>();
+		GameObject canvasObject = UI("Canvas", root.transform);
+		canvasObject.AddComponent<Canvas>();
+		canvas = canvasObject.transform;
+		return script;
 	}
 
 	static GameObject Particles(string name)
@@ -170,9 +174,8 @@ public static class Assets
 
 	static GameObject MainMenu()
 	{
-		GameObject root = UI("MainMenuScene", null);
-		MainMenuScene menu = root.AddComponent<MainMenuScene>();
-		Transform canvas = Canvas(root);
+		Transform canvas;
+		MainMenuScene menu = ScreenRoot<MainMenuScene>(out canvas);
 		menu.panel = Image("Panel", canvas).GetComponent<Image>();
 		menu.logo = Button("Logo", canvas, menu.OnClickTitle);
 		menu.logo.anchoredPosition = new Vector2(0, 400);
@@ -184,15 +187,14 @@ public static class Assets
 		};
 		menu.musicButton = menu.buttons[4].GetComponent<Toggle>();
 		menu.soundButton = menu.buttons[5].GetComponent<Toggle>();
-		menu.MainMenuBgMusic = new AudioClip("MainMenuBgMusic");
-		return root;
+		menu.MainMenuBgMusic = mainMenuMusic;
+		return menu.gameObject;
 	}
 
 	static GameObject RoomSelection()
 	{
-		GameObject root = UI("RoomSelectionScene", null);
-		RoomSelectionScene rooms = root.AddComponent<RoomSelectionScene>();
-		Transform canvas = Canvas(root);
+		Transform canvas;
+		RoomSelectionScene rooms = ScreenRoot<RoomSelectionScene>(out canvas);
 		rooms.panel = Image("Panel", canvas).GetComponent<Image>();
 		rooms.title = Image("Title", canvas);
 		rooms.title.anchoredPosition = new Vector2(0, 500);
@@ -202,16 +204,16 @@ public static class Assets
 			Button("Painting", canvas, rooms.OnClickPaintingScene)
 		};
 		Button("Back", canvas, rooms.OnClickBack);
-		return root;
+		return rooms.gameObject;
 	}
 
 	static GameObject Bedroom()
 	{
-		GameObject root = UI("BedroomScene", null);
-		BedroomScene scene = root.AddComponent<BedroomScene>();
+		Transform canvas;
+		BedroomScene scene = ScreenRoot<BedroomScene>(out canvas);
+		GameObject root = scene.gameObject;
 		BedroomItemManager manager = root.AddComponent<BedroomItemManager>();
 		BedroomResourceManager resources = root.AddComponent<BedroomResourceManager>();
-		Transform canvas = Canvas(root);
 		Transform room = UI("Room", canvas).transform;
 		RectTransform grid = ScrollView("Grid", canvas, new Vector2(1280, 200), new Vector2(0, -300));
 		scene.grid = grid;
@@ -258,11 +260,11 @@ public static class Assets
 
 	static GameObject Dressing()
 	{
-		GameObject root = UI("DressingScene", null);
-		DressingScene scene = root.AddComponent<DressingScene>();
+		Transform canvas;
+		DressingScene scene = ScreenRoot<DressingScene>(out canvas);
+		GameObject root = scene.gameObject;
 		DressingItemManager manager = root.AddComponent<DressingItemManager>();
 		root.AddComponent<DressingCharacter>();
-		Transform canvas = Canvas(root);
 		scene.panel = Image("Panel", canvas).GetComponent<Image>();
 		scene.character = Image("Character", canvas);
 		RectTransform mainGrid = ScrollView("MainGrid", canvas, new Vector2(150, 900), new Vector2(-300, 0));
