@@ -231,7 +231,7 @@ public static class Assets
 			bedroomItem.crossButton = Button("Cross" + i, item, bedroomItem.OnClickCrossButton, 0);
 			RectTransform gridItem = Button("GridItem" + i, scene.gridContent, manager.OnClickGridItem);
 			gridItem.anchoredPosition = new Vector2(110 * i, 0);
-			Image("Lock", gridItem);
+			Image("Lock", gridItem, null, 1, i != 0);
 			resources.containers[i] = new BedroomItemContainer { index = i, item = bedroomItem, triggerdByButton = gridItem, resourceFolderName = houseFolders[i] };
 			resources.particleSystemNames[i] = itemParticles[i % itemParticles.Length];
 		}

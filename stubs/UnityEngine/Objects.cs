@@ -37,8 +37,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
 			go.keepOnLoad = true;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public class GameObject : Object

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using CaptureAndSaveLib;
+using Unity.Notifications.Android;
+using Xunit;
+
+public class PhoneServicesTests : GameTest
+{
+	const string FullScreenTry = "[log] AppLovin interstitial ad failed to load.";
+
+	[Fact]
+	public void EveryStartCancelsAndSchedulesTheSixReminders()
+	{
+		int[] delays = { 86400, 180, 432000, 604800, 1296000, 2592000 };
+		string[] messages = { "Let's see how is your Prom Night Girl looking today!", "Please take care of your Prom Night Girl.", "Play with your Prom Night Girl!", "Prom Night Girl wants to design a room, Help her now!", "Prom Night Girl is waiting for you!", "Prom Night Girl wants to paint, Help her now!" };
+		for (int start = 0; start < 2; start++)
+		{
+			Start();
+			string printed = Printed();
+			for (int id = 1; id <= 6; id++)
+			{
+				Assert.Equal(start == 1, printed.Contains("[notification] cancelled " + id + "\n"));
+				Assert.Contains("[notification] scheduled " + id + " at ", printed);
+				AndroidNotification reminder = AndroidNotificationCenter.Scheduled[id];
+				Assert.Equal(messages[id - 1], reminder.Text);
+				Assert.InRange((reminder.FireTime - DateTime.Now).TotalSeconds, delays[id - 1] - 60, delays[id - 1]);
+			}
+		}
+	}
+
+	[Fact]
+	public void BannerShowsOnTheDressingRoomAfterFiveSecondsAndHidesOnTheMenu()
+	{
+		Start();
+		Run("tap Play", "wait 1", "tap Dressing", "wait 4.5");
+		Assert.DoesNotContain("Banner", Printed());
+		Run("wait 1");
+		Assert.Contains("[log] Admob Banner Failed to load", Printed());
+		Run("tap Home");
+		Assert.Contains("[ad] banner hidden", Printed());
+		Run("tap Play", "wait 1", "tap Dressing", "wait 5.5");
+		Assert.Contains("[ad] banner shown (empty)", Printed());
+	}
+
+	[Fact]
+	public void BannerShowsInTheBedroomAfterDone()
+	{
+		Start();
+		Run("tap Play", "wait 1", "tap RoomDesign", "wait 2");
+		for (int i = 0; i < 8; i++)
+		{
+			Run("tap GridItem" + i);
+			if (i > 5)
+			{
+				Run("tap Watch");
+				CompleteRewardedVideo();
+			}
+		}
+		Run("wait 2");
+		Assert.DoesNotContain("Banner", Printed());
+		Run("tap Done", "wait 1.5");
+		Assert.Contains("[log] Admob Banner Failed to load", Printed());
+	}
+
+	[Fact]
+	public void FullScreenAdIsTriedEvery150Seconds()
+	{
+		Start();
+		Printed();
+		Run("wait 140");
+		Assert.DoesNotContain(FullScreenTry, Printed());
+		Run("wait 10");
+		Assert.Contains(FullScreenTry, Printed());
+	}
+
+	[Fact]
+	public void FullScreenAdIsTriedFourSecondsAfterStartFromTheFourthLaunch()
+	{
+		for (int launch = 1; launch <= 5; launch++)
+		{
+			Start(5.5f);
+			Printed();
+			Run("wait 1");
+			Assert.Equal(launch >= 4, Printed().Contains(FullScreenTry));
+		}
+	}
+
+	[Fact]
+	public void RewardedVideoResultReachesTheScreensAndIsLogged()
+	{
+		Start();
+		bool completed = false;
+		Action<AdStatus, string> screen = (status, message) => completed = status == AdStatus.Completed;
+		AdController.onRewardedVideoAd += screen;
+		CompleteRewardedVideo();
+		AdController.onRewardedVideoAd -= screen;
+		Assert.True(completed);
+		Assert.Contains("[log] CB didCompleteRewardedVideo", Printed());
+	}
+
+	[Fact]
+	public void CaptureSuccessAndErrorAreLogged()
+	{
+		Start();
+		Printed();
+		CaptureAndSave capture = GameController.SharedInstance().snapShot;
+		capture.CaptureAndSaveToAlbum();
+		string printed = Printed();
+		string path = Directory.GetFiles(Path.Combine(folder, "album"))[0];
+		Assert.Contains("[log] Screen Captured Successfully : " + path, printed);
+		File.WriteAllText(Path.Combine(folder, "file"), "");
+		Environment.SetEnvironmentVariable("CAPTURE_ALBUM", Path.Combine(folder, "file", "album"));
+		capture.CaptureAndSaveToAlbum();
+		Assert.Contains("[log] Error Capturing Screen: ", Printed());
+	}
+}
