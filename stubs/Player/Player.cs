@@ -52,7 +52,7 @@ public static class Player
 				default: Console.WriteLine("Commands: wait S, tap NAME [N], drag NAME DX DY, screen, quit"); return;
 			}
 		}
-		catch (IndexOutOfRangeException)
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
 		{
 			Console.WriteLine("Commands: wait S, tap NAME [N], drag NAME DX DY, screen, quit");
 			return;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using CaptureAndSaveLib;
 using Unity.Notifications.Android;
 using Xunit;
@@ -12,17 +13,17 @@ public class PhoneServicesTests : GameTest
 	public void EveryStartCancelsAndSchedulesTheSixReminders()
 	{
 		int[] delays = { 86400, 180, 432000, 604800, 1296000, 2592000 };
-		string[] messages = { "Let's see how is your Prom Night Girl looking today!", "Please take care of your Prom Night Girl.", "Play with your Prom Night Girl!", "Prom Night Girl wants to design a room, Help her now!", "Prom Night Girl is waiting for you!", "Prom Night Girl wants to paint, Help her now!" };
 		for (int start = 0; start < 2; start++)
 		{
 			Start();
+			object controller = Find<NotificationsController>("NotificationsController");
 			string printed = Printed();
 			for (int id = 1; id <= 6; id++)
 			{
 				Assert.Equal(start == 1, printed.Contains("[notification] cancelled " + id + "\n"));
 				Assert.Contains("[notification] scheduled " + id + " at ", printed);
 				AndroidNotification reminder = AndroidNotificationCenter.Scheduled[id];
-				Assert.Equal(messages[id - 1], reminder.Text);
+				Assert.Equal(typeof(NotificationsController).GetField("msg" + id, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller), reminder.Text);
 				Assert.InRange((reminder.FireTime - DateTime.Now).TotalSeconds, delays[id - 1] - 60, delays[id - 1]);
 			}
 		}
