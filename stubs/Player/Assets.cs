@@ -244,7 +244,7 @@ public static class Assets
 		manager.doneButton = Button("Done", canvas, scene.OnClickDone, 0, false);
 		scene.menuButtons = new[]
 		{
-			Button("Home", canvas, scene.OnClickMainMenu, 0, false), Button("Replay", canvas, scene.OnClickReplay, 0, false),
+			Button("Home", canvas, scene.OnClickMainMenu, 0), Button("Replay", canvas, scene.OnClickReplay, 0, false),
 			Button("Capture", canvas, scene.OnClickCapture, 0, false)
 		};
 		scene.roomSelectionButton = scene.menuButtons[0];

@@ -1,7 +1,7 @@
 // The player: plays the engine's and the phone's part. It boots build scene 0, runs the frames and
 // reads typed commands, one a line, until `quit` or the end of input:
 //   wait S            run S seconds of frames
-//   tap NAME [N]      tap the N-th (from 0) active object called NAME that has a Button or a Toggle
+//   tap NAME [N]      tap the N-th (from 0) active object called NAME that has a Button or a Toggle and a size
 //   drag NAME DX DY   press on NAME and move DX, DY pixels in a few steps
 //   screen            print what the screen shows
 // A command other than `wait` is followed by one frame.
@@ -71,7 +71,7 @@ public static class Player
 	public static GameObject Find(string name, int n = 0, bool tappable = false)
 	{
 		return Engine.SceneObjects().Where(go => go.name == name && go.activeInHierarchy
-			&& (!tappable || go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null)).ElementAtOrDefault(n);
+			&& (!tappable || Engine.Tappable(go))).ElementAtOrDefault(n);
 	}
 
 	public static void Tap(string name, int n = 0)
@@ -95,7 +95,7 @@ public static class Player
 		}
 		const int steps = 5;
 		BaseEventData data = new BaseEventData();
-		Input.mousePosition = go.transform.position * 100;
+		Input.mousePosition = go.transform.position;
 		go.SendMessage("OnBeginDrag", data);
 		for (int i = 0; i < steps; i++)
 		{

@@ -279,6 +279,9 @@ namespace UnityEngine
 			string scale = F(s.x) == F(s.y) ? F(s.x) : F(s.x) + "," + F(s.y);
 			if (scale != "1")
 				sb.Append("  scale ").Append(scale);
+			float turn = go.transform.localRotation.eulerAngles.z;
+			if (F(turn) != "0")
+				sb.Append("  turned ").Append(F(turn > 180 ? turn - 360 : turn));
 			foreach (Component c in go.components)
 			{
 				if (c is Image image && (image.sprite || image.color.a != 1))
@@ -290,11 +293,22 @@ namespace UnityEngine
 				else if (c is AudioSource source)
 					sb.Append("  audio ").Append(source.clip ? source.clip.name : "-").Append(source.isPlaying ? " playing" : "").Append(source.mute ? " muted" : "");
 			}
-			if (go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null)
+			if (Tappable(go))
 				sb.Append("  [tap]");
 			sb.Append('\n');
 			foreach (Transform child in go.transform.children)
 				Describe(child.gameObject, depth + 1, sb);
+		}
+
+		/// <summary>A Button or a Toggle of some size: neither it nor a parent is scaled to 0.</summary>
+		public static bool Tappable(GameObject go)
+		{
+			if (go.GetComponent<Button>() == null && go.GetComponent<Toggle>() == null)
+				return false;
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.localScale.x == 0 || t.localScale.y == 0)
+					return false;
+			return true;
 		}
 
 		static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }

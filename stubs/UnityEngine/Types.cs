@@ -195,8 +195,8 @@ namespace UnityEngine
 	{
 		public static Camera main { get { return Engine.SceneObjects().Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 
-		/// <summary>100 pixels to a world unit.</summary>
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return new Vector3(position.x / 100f, position.y / 100f, 0); }
+		/// <summary>A pixel to a unit of the layout.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return new Vector3(position.x, position.y, 0); }
 	}
 
 	public class Canvas : Behaviour

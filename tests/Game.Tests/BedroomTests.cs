@@ -137,8 +137,8 @@ public class BedroomTests : GameTest
 		Run("tap GridItem2", "wait 2");
 		Transform item = T("RoomItem2");
 		Vector3 from = item.position;
-		Run("drag RoomItem2 150 -50");
-		Near(from + new Vector3(1.5f, -0.5f), item.position);
+		Run("drag RoomItem2 300 -150");
+		Near(from + new Vector3(300, -150), item.position);
 		Printed();
 		Run("tap Cross2");
 		Assert.Null(Find("RoomItem2"));

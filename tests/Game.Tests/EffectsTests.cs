@@ -10,11 +10,11 @@ public class EffectsTests : GameTest
 	{
 		Start();
 		Printed();
-		Run("tap Play", "wait 1", "tap Back", "wait 1");
+		Run("tap Play", "wait 2", "tap Back", "wait 1");
 		string printed = Printed();
 		Assert.Contains("[sound] ButtonSound on Sound", printed);
 		Assert.DoesNotContain("MainMenuBgMusic", printed);
-		Run("tap Play", "wait 1", "tap RoomDesign", "wait 1");
+		Run("tap Play", "wait 2", "tap RoomDesign", "wait 1");
 		printed = Printed();
 		Assert.Contains("[sound] GameBGSound on Music", printed);
 		Assert.Contains("[sound] WhooshSound on Sound", printed);

@@ -119,7 +119,7 @@ public class MenuTests : GameTest
 	public void BedroomEntersWithTutorialsOnTheFirstVisitOnly()
 	{
 		Start();
-		Run("tap Play", "wait 1", "tap RoomDesign");
+		Run("tap Play", "wait 2", "tap RoomDesign");
 		Assert.Contains("[sound] GameBGSound on Music", Printed());
 		Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
 		RectTransform grid = (RectTransform)Find("Grid").transform;
@@ -127,6 +127,7 @@ public class MenuTests : GameTest
 		Run("wait 1");
 		Assert.Equal(-300, grid.anchoredPosition.y, 3);
 		Run("wait 3");
+		Assert.Equal(1, Find("Home").transform.localScale.x, 3);
 		Assert.Equal(1, Find("TutorialDialogue1").transform.localScale.x, 3);
 		Run("wait 4.5");
 		Assert.Null(Find("TutorialDialogue1"));
@@ -135,7 +136,7 @@ public class MenuTests : GameTest
 		Assert.Null(Find("TutorialDialogue2"));
 		Assert.NotEqual(1, Find("GridItem3").transform.localScale.x, 2);
 		Start();
-		Run("tap Play", "wait 1", "tap RoomDesign");
+		Run("tap Play", "wait 2", "tap RoomDesign");
 		Assert.Null(Find("TutorialDialogue1"));
 		Assert.Null(Find("TutorialDialogue2"));
 	}

@@ -33,13 +33,13 @@ public class PhoneServicesTests : GameTest
 	public void BannerShowsOnTheDressingRoomAfterFiveSecondsAndHidesOnTheMenu()
 	{
 		Start();
-		Run("tap Play", "wait 1", "tap Dressing", "wait 4.5");
+		Run("tap Play", "wait 2", "tap Dressing", "wait 4.5");
 		Assert.DoesNotContain("Banner", Printed());
 		Run("wait 1");
 		Assert.Contains("[log] Admob Banner Failed to load", Printed());
 		Run("tap Home");
 		Assert.Contains("[ad] banner hidden", Printed());
-		Run("tap Play", "wait 1", "tap Dressing", "wait 5.5");
+		Run("wait 2", "tap Play", "wait 2", "tap Dressing", "wait 5.5");
 		Assert.Contains("[ad] banner shown (empty)", Printed());
 	}
 
@@ -47,7 +47,7 @@ public class PhoneServicesTests : GameTest
 	public void BannerShowsInTheBedroomAfterDone()
 	{
 		Start();
-		Run("tap Play", "wait 1", "tap RoomDesign", "wait 2");
+		Run("tap Play", "wait 2", "tap RoomDesign", "wait 2");
 		for (int i = 0; i < 8; i++)
 		{
 			Run("tap GridItem" + i);
