@@ -15,6 +15,8 @@ using UnityEngine.UI;
 
 public static class Player
 {
+	const string Usage = "Commands: wait S, tap NAME [N], drag NAME DX DY, screen, quit";
+
 	public static void Main(string[] args)
 	{
 		Boot();
@@ -49,12 +51,12 @@ public static class Player
 				case "tap": Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 0); break;
 				case "drag": Drag(words[1], Number(words[2]), Number(words[3])); break;
 				case "screen": Console.Write(Engine.Describe()); break;
-				default: Console.WriteLine("Commands: wait S, tap NAME [N], drag NAME DX DY, screen, quit"); return;
+				default: Console.WriteLine(Usage); return;
 			}
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
 		{
-			Console.WriteLine("Commands: wait S, tap NAME [N], drag NAME DX DY, screen, quit");
+			Console.WriteLine(Usage);
 			return;
 		}
 		Engine.Frame();

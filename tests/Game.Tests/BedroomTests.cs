@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,8 +32,6 @@ public class BedroomTests : GameTest
 	static bool Locked(int i) { return T("GridItem" + i).GetChild(0).gameObject.activeSelf; }
 
 	static Sprite Shown(string name) { return Find<Image>(name).sprite; }
-
-	static void Near(Vector3 e, Vector3 a) { Assert.True(Math.Abs(e.x - a.x) + Math.Abs(e.y - a.y) < 0.01f, $"{e.x},{e.y} != {a.x},{a.y}"); }
 
 	[Fact]
 	public void TappingAFreeItemPlacesItWithEffectSpriteCrossAndTutorial()

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,8 +31,6 @@ public class DressingTests : GameTest
 	static bool Video(int n) { return Find("SubGridButton(Clone)", n).transform.GetChild(0).gameObject.activeSelf; }
 
 	static Vector3 Scale(string name) { return Find(name).transform.localScale; }
-
-	static void Near(Vector3 e, Vector3 a) { Assert.True(Math.Abs(e.x - a.x) + Math.Abs(e.y - a.y) < 0.01f, $"{e.x},{e.y} != {a.x},{a.y}"); }
 
 	[Fact]
 	public void DressingShowsBackgroundsFirstAndPutsAChoiceOnTheCharacter()

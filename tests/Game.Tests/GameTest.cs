@@ -47,6 +47,9 @@ public abstract class GameTest : IDisposable
 
 	protected static T Find<T>(string name) { return Player.Find(name).GetComponent<T>(); }
 
+	/// <summary>Equal in x and y, to a hundredth.</summary>
+	protected static void Near(Vector3 e, Vector3 a) { Assert.True(Math.Abs(e.x - a.x) + Math.Abs(e.y - a.y) < 0.01f, $"{e.x},{e.y} != {a.x},{a.y}"); }
+
 	/// <summary>Test-only: makes the ad network report a completed rewarded video.</summary>
 	protected static void CompleteRewardedVideo()
 	{
