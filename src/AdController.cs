@@ -60,6 +60,10 @@ public class AdController : MonoBehaviour {
 	*********** Init and Destroy methods.
 	***********************************************************************************/
 	void Awake () {
+		if (sharedInstance != null) {
+			Destroy (gameObject);
+			return;
+		}
 		sharedInstance = this;
 		DontDestroyOnLoad (gameObject);
 	}
@@ -139,7 +143,8 @@ public class AdController : MonoBehaviour {
 	*********** Private Helper methods.
 	***********************************************************************************/
 	public static bool isEditor(){
-		return Application.platform == RuntimePlatform.OSXEditor;
+		return Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor
+			|| Application.platform == RuntimePlatform.LinuxEditor;
 	}
 
 #region Callbacks from ad SDKs.
@@ -240,7 +245,7 @@ public class AdController : MonoBehaviour {
 	}
 
 	public void ShowBestFullscreenAd(){
-		if (!AdController.isEditor ()) {
+		if (isAdsEnabled && !AdController.isEditor ()) {
 			bool isAdDisplayed = false;
 			int adsToShow = UnityEngine.Random.Range (0, 4);
 			adsToShow = UnityEngine.Random.Range (0, 3);
@@ -273,10 +278,10 @@ public class AdController : MonoBehaviour {
 
 	public void ShowMoreAppsCloseAd(){
 		// Show admob interstitial, cb interstitial or applovin interstitial.
-		bool isAdDisplayed = 
+		bool isAdDisplayed = isAdsEnabled && (
 			ShowAdmobFullscreenAd () ||
 			ShowChartboostFullscreenAd () ||
-			ShowAppLovinFullScreenAd ();
+			ShowAppLovinFullScreenAd ());
 	}
 
 	public bool ShowAdmobFullscreenAd(){
@@ -349,7 +354,7 @@ public class AdController : MonoBehaviour {
 
 	public void ShowAdmobBanner(){
 		canShowBanner = true;
-		if (AdController.isEditor ()) {
+		if (AdController.isEditor () || !isAdsEnabled) {
 
 		} else {
 			if (admobBannerView == null) {

@@ -123,9 +123,9 @@ public class SoundController : MonoBehaviour
         if (!musicAudioSource)
             return;
 
-        // Requesting the clip that is already assigned leaves it playing, so the track does not
+        // Requesting the clip that is already playing leaves it playing, so the track does not
         // restart.
-        if (musicAudioSource.clip == clip)
+        if (musicAudioSource.clip == clip && musicAudioSource.isPlaying)
             return;
 
         musicAudioSource.Stop();

@@ -231,6 +231,8 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
+			if (sceneToLoad >= 0)
+				LoadScene();
 			List<KeyValuePair<Object, float>> due;
 			while ((due = destroys.Where(d => d.Value <= Time.time).ToList()).Count > 0)
 			{
@@ -240,8 +242,6 @@ namespace UnityEngine
 					Kill(d.Key);
 				}
 			}
-			if (sceneToLoad >= 0)
-				LoadScene();
 		}
 
 		static void LoadScene()

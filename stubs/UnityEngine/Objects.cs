@@ -19,6 +19,11 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.IsDead; }
 
+		/// <summary>A destroyed object equals null, as in the engine.</summary>
+		public static bool operator ==(Object a, Object b) { return a ? ReferenceEquals(a, b) : !b; }
+
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+
 		public static void Destroy(Object obj, float t = 0) { Engine.Destroy(obj, t); }
 
 		public static T Instantiate<T>(T original) where T : Object { return Engine.Instantiate(original); }

@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Linq;
 using CaptureAndSaveLib;
 using Unity.Notifications.Android;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class PhoneServicesTests : GameTest
@@ -72,6 +75,27 @@ public class PhoneServicesTests : GameTest
 		Assert.DoesNotContain(FullScreenTry, Printed());
 		Run("wait 10");
 		Assert.Contains(FullScreenTry, Printed());
+	}
+
+	[Fact]
+	public void NoFullScreenAdOrBannerWhenAdsAreDisabled()
+	{
+		Start();
+		AdController.SharedInstance().isAdsEnabled = false;
+		Printed();
+		Run("tap Play", "wait 2", "tap Dressing", "wait 150");
+		string printed = Printed();
+		Assert.DoesNotContain(FullScreenTry, printed);
+		Assert.DoesNotContain("Banner", printed);
+	}
+
+	[Fact]
+	public void LoadingTheGameSceneAgainKeepsOneAdController()
+	{
+		Start();
+		SceneManager.LoadSceneAsync("GameScene");
+		Run("wait 1");
+		Assert.Single(Engine.SceneObjects().Where(go => go.GetComponent<AdController>() != null));
 	}
 
 	[Fact]
