@@ -12,21 +12,6 @@ public class BedroomTests : GameTest
 		Printed();
 	}
 
-	void Unlock(int i)
-	{
-		Run("tap GridItem" + i, "tap Watch");
-		CompleteRewardedVideo();
-	}
-
-	void EightItems()
-	{
-		for (int i = 0; i < 6; i++)
-			Run("tap GridItem" + i);
-		Unlock(6);
-		Unlock(7);
-		Run("wait 2");
-	}
-
 	static Transform T(string name) { return Find(name).transform; }
 
 	static bool Locked(int i) { return T("GridItem" + i).GetChild(0).gameObject.activeSelf; }

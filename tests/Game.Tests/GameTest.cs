@@ -57,6 +57,23 @@ public abstract class GameTest : IDisposable
 		((Action<CBLocation, int>)field.GetValue(null)).Invoke(CBLocation.Default, 1);
 	}
 
+	/// <summary>In the bedroom: taps a locked grid item and completes its video.</summary>
+	protected void Unlock(int i)
+	{
+		Run("tap GridItem" + i, "tap Watch");
+		CompleteRewardedVideo();
+	}
+
+	/// <summary>In the bedroom: places items 0 to 7, unlocking 6 and 7, and waits for Done to grow.</summary>
+	protected void EightItems()
+	{
+		for (int i = 0; i < 6; i++)
+			Run("tap GridItem" + i);
+		Unlock(6);
+		Unlock(7);
+		Run("wait 2");
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);

@@ -51,16 +51,7 @@ public class PhoneServicesTests : GameTest
 	{
 		Start();
 		Run("tap Play", "wait 2", "tap RoomDesign", "wait 2");
-		for (int i = 0; i < 8; i++)
-		{
-			Run("tap GridItem" + i);
-			if (i > 5)
-			{
-				Run("tap Watch");
-				CompleteRewardedVideo();
-			}
-		}
-		Run("wait 2");
+		EightItems();
 		Assert.DoesNotContain("Banner", Printed());
 		Run("tap Done", "wait 1.5");
 		Assert.Contains("[log] Admob Banner Failed to load", Printed());
