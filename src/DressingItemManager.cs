@@ -163,7 +163,7 @@ public class DressingItemManager : MonoBehaviour
         int j = 0;
         foreach (var subGridSprite in subGridSprites)
         {
-            GameObject button = Instantiate (this.SubGridButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject button = Instantiate (this.SubGridButtonPrefab, Vector3.zero, Quaternion.identity);
             button.transform.SetParent(ScrollViewContent);
             button.transform.localScale = Vector3.one;
             button.GetComponent<Image>().sprite = subGridSprite;
@@ -244,7 +244,7 @@ public class DressingItemManager : MonoBehaviour
         }
 
         var str = type.ToString() + index;
-        return PlayerPrefs.GetInt(str, 0) == 1 ? true : false;
+        return PlayerPrefs.GetInt(str, 0) == 1;
     }
 
     void HandleonRewardedVideoAd (AdStatus status, string mesg)

@@ -63,36 +63,36 @@ public class GameController : MonoBehaviour
 
     public MainMenuScene InstantiateMainMenuScene()
     {
-		GameObject temp = Resources.Load("Scenes/MainMenuScene") as GameObject;
-        MainMenuScene script = temp.GetComponent<MainMenuScene>();
-		MainMenuScene mainMenu = Instantiate(script, Vector3.zero, Quaternion.identity) as MainMenuScene;
+		GameObject prefab = Resources.Load("Scenes/MainMenuScene") as GameObject;
+        MainMenuScene script = prefab.GetComponent<MainMenuScene>();
+		MainMenuScene mainMenu = Instantiate(script, Vector3.zero, Quaternion.identity);
 		mainMenu.transform.GetChild(0).GetComponent<Canvas>().worldCamera = Camera.main;
         return mainMenu;
     }
 
     public DressingScene InstantiateDressingScene()
     {
-		GameObject temp = Resources.Load("Scenes/DressingScene") as GameObject;
-		DressingScene script = temp.GetComponent<DressingScene>();
-		DressingScene drScene = Instantiate(script, Vector3.zero, Quaternion.identity) as DressingScene;
+		GameObject prefab = Resources.Load("Scenes/DressingScene") as GameObject;
+		DressingScene script = prefab.GetComponent<DressingScene>();
+		DressingScene drScene = Instantiate(script, Vector3.zero, Quaternion.identity);
 		drScene.transform.GetChild(0).GetComponent<Canvas>().worldCamera = Camera.main;
         return drScene;
     }
 
     public RoomSelectionScene InstantiateRoomSelectionScene()
     {
-		GameObject temp = Resources.Load("Scenes/RoomSelectionScene") as GameObject;
-		RoomSelectionScene script = temp.GetComponent<RoomSelectionScene>();
-		RoomSelectionScene drScene = Instantiate(script, Vector3.zero, Quaternion.identity) as RoomSelectionScene;
-		drScene.transform.GetChild(0).GetComponent<Canvas>().worldCamera = Camera.main;
-        return drScene;
+		GameObject prefab = Resources.Load("Scenes/RoomSelectionScene") as GameObject;
+		RoomSelectionScene script = prefab.GetComponent<RoomSelectionScene>();
+		RoomSelectionScene rsScene = Instantiate(script, Vector3.zero, Quaternion.identity);
+		rsScene.transform.GetChild(0).GetComponent<Canvas>().worldCamera = Camera.main;
+        return rsScene;
     }
 
     public BedroomScene InstantiateBedroomScene()
     {
-		GameObject temp = Resources.Load("Scenes/BedroomScene") as GameObject;
-		BedroomScene script = temp.GetComponent<BedroomScene>();
-		BedroomScene bdScene = Instantiate(script, Vector3.zero, Quaternion.identity) as BedroomScene;
+		GameObject prefab = Resources.Load("Scenes/BedroomScene") as GameObject;
+		BedroomScene script = prefab.GetComponent<BedroomScene>();
+		BedroomScene bdScene = Instantiate(script, Vector3.zero, Quaternion.identity);
 		bdScene.transform.GetChild(0).GetComponent<Canvas>().worldCamera = Camera.main;
         return bdScene;
     }
@@ -134,7 +134,7 @@ public class GameController : MonoBehaviour
         GameObject go = Resources.Load("ParticleSystems/" + name) as GameObject;
         for (int i = 0; i < noOfInstances; i++)
         {
-            Transform ps = Instantiate(go.transform) as Transform;
+            Transform ps = Instantiate(go.transform);
             if (sortingOrder != -1)
             {
                 ps.GetComponent<ParticleSystemRenderer>().sortingOrder = sortingOrder;

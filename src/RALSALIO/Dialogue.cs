@@ -69,8 +69,8 @@ namespace RALSALIO {
 
 		// Instantiate a new info dialogue
 		public static Dialogue InstantiateInfoDialogue () {
-			Dialogue prefab = ((GameObject) Resources.Load<GameObject> (PREFAB_FULL_PATH)).GetComponent<Dialogue> ();
-			Dialogue dialogue = (Dialogue) Instantiate (prefab, Vector3.zero, Quaternion.identity);
+			Dialogue prefab = Resources.Load<GameObject> (PREFAB_FULL_PATH).GetComponent<Dialogue> ();
+			Dialogue dialogue = Instantiate (prefab, Vector3.zero, Quaternion.identity);
 			return dialogue;
 		}
 
