@@ -56,7 +56,7 @@ public class BedroomItemManager : MonoBehaviour
 
     void Start()
     {
-        itemsPlaced = new List<int>(8);
+        itemsPlaced = new List<int>(BedroomResourceManager.TOTAL_ITEMS);
 
         foreach (Transform child in gridParent)
         {
@@ -135,7 +135,7 @@ public class BedroomItemManager : MonoBehaviour
         {
             itemsPlaced.Add(index);
 
-            if (itemsPlaced.Count >= 8)
+            if (itemsPlaced.Count >= BedroomResourceManager.TOTAL_ITEMS)
             {
                 doneButton.gameObject.SetActive(true);
                 doneButton.DOScale(1, 0.5f).SetEase(Ease.OutBack).SetDelay(0.75f).OnComplete(() =>

@@ -136,7 +136,7 @@ public class BedroomScene : MonoBehaviour
         SoundController.SharedController().PlayFX(SoundController.SharedController().ButtonSound);
         SoundController.SharedController().PlayApplauseEffect();
 
-        float animTime = 0.5f;
+        float animTime = GameController.StandardAnimTime;
         float delay = 0.1f;
 
         rt.DOKill();

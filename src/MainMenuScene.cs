@@ -43,7 +43,7 @@ public class MainMenuScene : MonoBehaviour
 
     void ShowAnimations()
     {
-        float duration = 0.5f;
+        float duration = GameController.StandardAnimTime;
         float totalDuration = 0.0f;
 
         // Every tween starts at once and is ordered only by its delay. With a duration of 0.5, the
@@ -157,7 +157,7 @@ public class MainMenuScene : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            Application.OpenURL("https://itunes.apple.com/app/idYOUR_APP_ID");
+            Application.OpenURL(GameController.RATE_APP_URL_IOS);
         }
     }
 

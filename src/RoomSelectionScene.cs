@@ -42,7 +42,7 @@ public class RoomSelectionScene : MonoBehaviour
         // Worked example with three rooms and a duration of 0.375: the fade runs from 0 to 0.375s
         // and the title drops at 0.375s. The rooms pop in at 0.75, 0.9375 and 1.125s. After a
         // 0.75s gap, their 1.5s pulses start 0.75s apart, beginning at 2.0625s.
-        float duration = 0.5f * 0.75f;
+        float duration = GameController.StandardAnimTime * 0.75f;
         float totalDuration = 0.0f;
 
         panel.DOFade(0.0f, duration).SetEase(Ease.OutQuad).SetDelay(totalDuration).OnComplete(() => Destroy(panel.gameObject));
