@@ -23,10 +23,10 @@ public class AdController : MonoBehaviour {
 #region Admob
 	// Admob Ad Unit IDs
 	private const string Admob_iOS_Banner_ID = "YOUR_ADMOB_IOS_BANNER_ID";
-	private const string Admob_iOS_Interestitial_ID = "YOUR_ADMOB_IOS_INTERSTITIAL_ID";
+	private const string Admob_iOS_Interstitial_ID = "YOUR_ADMOB_IOS_INTERSTITIAL_ID";
 
 	private const string Admob_Android_Banner_ID = "YOUR_ADMOB_ANDROID_BANNER_ID";
-	private const string Admob_Android_Interestitial_ID = "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID";
+	private const string Admob_Android_Interstitial_ID = "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID";
 
 	private const AdPosition bannerPosition = AdPosition.Bottom;
 	// Admob Ads
@@ -434,12 +434,12 @@ public class AdController : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			// Android device.
-			adUnitId = Admob_Android_Interestitial_ID;
+			adUnitId = Admob_Android_Interstitial_ID;
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			// iOS device.
-			adUnitId = Admob_iOS_Interestitial_ID;
+			adUnitId = Admob_iOS_Interstitial_ID;
 		}
 
 		// Initialize an InterstitialAd.

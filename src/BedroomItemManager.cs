@@ -182,7 +182,7 @@ public class BedroomItemManager : MonoBehaviour
         PlayerPrefs.SetInt(key + "RoomDesigning", 1);
     }
 
-    void HandleonRewardedVideoAd(AdStatus status, string arg2)
+    void HandleonRewardedVideoAd(AdStatus status, string message)
     {
         if (status == AdStatus.Completed)
         {

@@ -175,9 +175,9 @@ public class DressingItemManager : MonoBehaviour
                 button.transform.GetChild(VIDEO_CHILD_INDEX).gameObject.SetActive(true);
             }
 
-            int dummy = j;
+            int index = j;
             button.GetComponent<Button>().onClick.AddListener(() => {
-                this.OnClickSubGridButton(dummy, button.GetComponent<RectTransform>());
+                this.OnClickSubGridButton(index, button.GetComponent<RectTransform>());
             });
             j++;
         }
@@ -247,7 +247,7 @@ public class DressingItemManager : MonoBehaviour
         return PlayerPrefs.GetInt(str, 0) == 1;
     }
 
-    void HandleonRewardedVideoAd (AdStatus status, string mesg)
+    void HandleonRewardedVideoAd (AdStatus status, string message)
     {
         if (status == AdStatus.Completed)
         {

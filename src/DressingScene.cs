@@ -17,7 +17,7 @@ public class DressingScene : MonoBehaviour {
 
     Vector2[] initialAnchoredPositions = new Vector2[2];
 
-    private const int GameLikeAlertView_TAG = 10;
+    private const int SHAKE_VIBRATO = 10;
 
     // Use this for initialization
     void Awake(){
@@ -62,7 +62,7 @@ public class DressingScene : MonoBehaviour {
 
     public void OnClickMainMenu(RectTransform rt)
     {
-        rt.DOShakeScale(0.5f, 0.1f, GameLikeAlertView_TAG);
+        rt.DOShakeScale(0.5f, 0.1f, SHAKE_VIBRATO);
         Destroy(rt.GetComponent<Button>());
 
         SoundController.SharedController().PlayButtonSound();
@@ -76,7 +76,7 @@ public class DressingScene : MonoBehaviour {
 
     public void OnClickReplay(RectTransform rt)
     {
-        rt.DOShakeScale(0.5f, 0.1f, GameLikeAlertView_TAG);
+        rt.DOShakeScale(0.5f, 0.1f, SHAKE_VIBRATO);
         Destroy(rt.GetComponent<Button>());
         SoundController.SharedController().PlayButtonSound();
 
@@ -89,7 +89,7 @@ public class DressingScene : MonoBehaviour {
 
     public void OnClickCapture(RectTransform rt)
     {
-        rt.DOShakeScale(0.5f, 0.1f, GameLikeAlertView_TAG);
+        rt.DOShakeScale(0.5f, 0.1f, SHAKE_VIBRATO);
 
         SoundController.SharedController().PlayFX(SoundController.SharedController().CameraShutterSound);
 
@@ -101,7 +101,7 @@ public class DressingScene : MonoBehaviour {
     public void OnClickMoreFun(RectTransform rt)
     {
 		SoundController.SharedController().PlayButtonSound();
-		rt.DOShakeScale(0.5f, 0.1f, GameLikeAlertView_TAG).OnComplete(() => {
+		rt.DOShakeScale(0.5f, 0.1f, SHAKE_VIBRATO).OnComplete(() => {
 			if (!AdController.SharedInstance().ShowChartboostMoreApps())
 			{
 				AdController.SharedInstance().ShowBestFullscreenAd();
@@ -111,7 +111,7 @@ public class DressingScene : MonoBehaviour {
 
     public void OnClickDone(RectTransform rt)
     {
-        rt.DOShakeScale(0.5f, 0.1f, GameLikeAlertView_TAG);
+        rt.DOShakeScale(0.5f, 0.1f, SHAKE_VIBRATO);
 
         this.GetComponent<DressingItemManager>().HideMainGrid();
         this.GetComponent<DressingItemManager>().HideSubGrid();

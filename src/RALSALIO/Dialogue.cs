@@ -41,9 +41,9 @@ namespace RALSALIO {
 			return this;
 		}
 
-		public Dialogue SetOnClickClose (OnClick _actionClose) {
-			if (_actionClose != null)
-				onClickClose = _actionClose;
+		public Dialogue SetOnClickClose (OnClick _onClickClose) {
+			if (_onClickClose != null)
+				onClickClose = _onClickClose;
 			return this;
 		}
 
